@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine (UnityEngine, UnityEngine.UI) and for the Java side that the scripts reach
 // through AndroidJavaClass (the channel SDK's activity and android.widget.Toast). It is not Unity and not
-// an SDK: only the members that the game's scripts call, plus the host's few (Engine.Frame, Engine.Run,
+// an SDK: only the members that the game's scripts call, plus the host's few (Engine.Run,
 // Engine.Reset, Input.Press, GameObject.Find and SendMessage, the settable Application fields).
 using System;
 using System.Collections;
@@ -143,7 +143,7 @@ namespace UnityEngine
         }
 
         // One frame of the given real seconds: Start where due, Update, then the coroutines whose time has come.
-        public static void Frame(float seconds)
+        static void Frame(float seconds)
         {
             Time.realtimeSinceStartup += seconds;
             Time.deltaTime = seconds * Time.timeScale;
