@@ -17,7 +17,7 @@ public class SDKManager : MonoBehaviour
     {
         if (instance == null)
         {
-            instance = new SDKManager();
+            instance = new GameObject("SDKManager").AddComponent<SDKManager>();
         }
         return instance;
     }
@@ -290,9 +290,9 @@ public class SDKManager : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            // This also reassigns ao and ac, which the other methods use afterwards.
-            ac = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-            ao = ac.GetStatic<AndroidJavaObject>("currentActivity");
+            // This also reassigns ao, which the other methods use afterwards; ac is disposed as in Start.
+            using (ac = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+                ao = ac.GetStatic<AndroidJavaObject>("currentActivity");
             AndroidJavaClass makeToast = new AndroidJavaClass("android.widget.Toast");
             ao.Call("runOnUiThread", new AndroidJavaRunnable(() =>
             {
