@@ -191,29 +191,29 @@ public class SDKManager : MonoBehaviour
                 {
                     if (Type == 1)
                     {
-                        jo.Call("showBanner", (int)ID); //banner
+                        jo.Call("showBanner", ID); //banner
                     }
                     else if (Type == 2)
                     {
-                        jo.Call("closeBanner", (int)ID);    //取消banner
+                        jo.Call("closeBanner", ID);    //取消banner
                     }
                     else if (Type == 3)
                     {
-                        jo.Call("showInterstitialAd", (int)ID); //插屏
+                        jo.Call("showInterstitialAd", ID); //插屏
                     }
                     else if (Type == 4)
                     {
-                        jo.Call("UShowInterstitialAd2", (int)ID); //全屏插屏广告
+                        jo.Call("UShowInterstitialAd2", ID); //全屏插屏广告
                     }
                     else if (Type == 5)
                     {
                         Debug.Log("执行激励视频：" + ID);
-                        jo.Call("showRewardVideo", (int)ID); //激励视频
+                        jo.Call("showRewardVideo", ID); //激励视频
                     }
                     else if (Type == 7)
                     {
                         Debug.Log("执行全屏视频 id::" + ID);
-                        jo.Call("showFullVideo", (int)ID); //全屏视频
+                        jo.Call("showFullVideo", ID); //全屏视频
                     }
                     else if (Type == 10)
                     {
